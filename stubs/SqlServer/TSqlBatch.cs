@@ -11,8 +11,8 @@ namespace Elvetra.IOT3.SqlServer
     /// </summary>
     public class TSqlBatch
     {
-        private static readonly Regex TokenPattern = new Regex(@"\s*(N?'(?:[^']|'')*'|\[[^\]]*\]|@{0,2}[\w#$.]+|[<>!]=|<>|\S)");
-        private static readonly string[] StatementWords = { "SELECT", "INSERT", "UPDATE", "DELETE", "DECLARE", "SET", "IF", "CREATE", "DROP" };
+        private static readonly Regex TokenPattern = new Regex(@"\s*('(?:[^']|'')*'|\[[^\]]*\]|@{0,2}[\w#$.]+|[<>!]=|<>|\S)");
+        private static readonly string[] StatementWords = { "SELECT", "INSERT", "UPDATE", "DELETE", "DECLARE", "SET", "IF", "CREATE" };
         private readonly SqliteConnection connection;
         private readonly Dictionary<string, object> variables;//参数及DECLARE的变量
 
@@ -112,7 +112,7 @@ namespace Elvetra.IOT3.SqlServer
         }
 
         /// <summary>
-        /// T-SQL转SQLite: [名称], N'文本', 字符串的+, len(), @@IDENTITY, int IDENTITY(1,1), (max)
+        /// T-SQL转SQLite: [名称], 字符串的+, len(), @@IDENTITY, int IDENTITY(1,1), (max)
         /// </summary>
         private string Translate(List<string> tokens)
         {
@@ -125,10 +125,6 @@ namespace Elvetra.IOT3.SqlServer
                 if (word.StartsWith("["))
                 {
                     word = "\"" + word.Substring(1, word.Length - 2) + "\"";
-                }
-                else if (word.StartsWith("N'"))
-                {
-                    word = word.Substring(1);
                 }
                 else if (upper == "LEN" && Word(tokens, i + 1) == "(")
                 {
@@ -151,7 +147,7 @@ namespace Elvetra.IOT3.SqlServer
         private bool IsText(string word)
         {
             object value;
-            return word.StartsWith("'") || word.StartsWith("N'") || (variables.TryGetValue(word, out value) && value is string);
+            return word.StartsWith("'") || (variables.TryGetValue(word, out value) && value is string);
         }
 
         private object Scalar(string sql)

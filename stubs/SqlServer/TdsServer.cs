@@ -63,34 +63,41 @@ namespace Elvetra.IOT3.SqlServer
                 NetworkStream stream = client.GetStream();
                 byte type;
                 byte[] message;
-                while ((message = ReadMessage(stream, out type)) != null)
+                try
                 {
-                    MemoryStream output = new MemoryStream();
-                    BinaryWriter w = new BinaryWriter(output);
-                    switch (type)
+                    while ((message = ReadMessage(stream, out type)) != null)
                     {
-                        case 0x12://PRELOGIN: VERSION, ENCRYPTION(不支持), INSTOPT, MARS(关)
-                            w.Write(new byte[] { 0, 0, 21, 0, 6, 1, 0, 27, 0, 1, 2, 0, 28, 0, 1, 4, 0, 29, 0, 1, 0xFF, 15, 0, 0x07, 0xD0, 0, 0, 2, 0, 0 });
-                            break;
-                        case 0x10://LOGIN7: 接受任何登录
-                            Token(w, 0xE3, b => { b.Write((byte)1); BVarChar(b, "master"); BVarChar(b, "master"); });
-                            Token(w, 0xE3, b => { b.Write((byte)7); b.Write((byte)5); b.Write(Collation); b.Write((byte)0); });
-                            Token(w, 0xAD, b => { b.Write((byte)1); b.Write(new byte[] { 0x74, 0, 0, 4 }); BVarChar(b, "Microsoft SQL Server"); b.Write(new byte[] { 15, 0, 0x07, 0xD0 }); });
-                            Token(w, 0xE3, b => { b.Write((byte)4); BVarChar(b, PacketSize.ToString()); BVarChar(b, PacketSize.ToString()); });
-                            Done(w, 0xFD, 0, 0, 0);
-                            break;
-                        case 0x01://SQL batch
-                            int headers = BitConverter.ToInt32(message, 0);
-                            Execute(w, sqlite, Encoding.Unicode.GetString(message, headers, message.Length - headers), new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase), 0xFD);
-                            break;
-                        case 0x03://RPC: sp_executesql
-                            Rpc(w, sqlite, message);
-                            break;
-                        case 0x06://attention
-                            Done(w, 0xFD, 0x20, 0, 0);
-                            break;
+                        MemoryStream output = new MemoryStream();
+                        BinaryWriter w = new BinaryWriter(output);
+                        switch (type)
+                        {
+                            case 0x12://PRELOGIN: VERSION, ENCRYPTION(不支持), INSTOPT, MARS(关)
+                                w.Write(new byte[] { 0, 0, 21, 0, 6, 1, 0, 27, 0, 1, 2, 0, 28, 0, 1, 4, 0, 29, 0, 1, 0xFF, 15, 0, 0x07, 0xD0, 0, 0, 2, 0, 0 });
+                                break;
+                            case 0x10://LOGIN7: 接受任何登录
+                                Token(w, 0xE3, b => { b.Write((byte)1); BVarChar(b, "master"); BVarChar(b, "master"); });
+                                Token(w, 0xE3, b => { b.Write((byte)7); b.Write((byte)5); b.Write(Collation); b.Write((byte)0); });
+                                Token(w, 0xAD, b => { b.Write((byte)1); b.Write(new byte[] { 0x74, 0, 0, 4 }); BVarChar(b, "Microsoft SQL Server"); b.Write(new byte[] { 15, 0, 0x07, 0xD0 }); });
+                                Token(w, 0xE3, b => { b.Write((byte)4); BVarChar(b, PacketSize.ToString()); BVarChar(b, PacketSize.ToString()); });
+                                Done(w, 0xFD, 0, 0, 0);
+                                break;
+                            case 0x01://SQL batch
+                                int headers = BitConverter.ToInt32(message, 0);
+                                Execute(w, sqlite, Encoding.Unicode.GetString(message, headers, message.Length - headers), new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase), 0xFD);
+                                break;
+                            case 0x03://RPC: sp_executesql
+                                Rpc(w, sqlite, message);
+                                break;
+                            case 0x06://attention
+                                Done(w, 0xFD, 0x20, 0, 0);
+                                break;
+                        }
+                        Send(stream, output.ToArray());
                     }
-                    Send(stream, output.ToArray());
+                }
+                catch (IOException)
+                {
+                    //客户端断开
                 }
             }
         }
@@ -179,9 +186,7 @@ namespace Elvetra.IOT3.SqlServer
                 w.Write((ushort)kinds.Length);
                 for (int i = 0; i < kinds.Length; i++)
                 {
-                    string type = reader.GetDataTypeName(i).ToUpperInvariant();
-                    kinds[i] = type.Contains("CHAR") || type.Contains("TEXT") || type == "BLOB" ? 's' : type.Contains("BIGINT") ? 'l' : type.Contains("TINYINT") ? 't'
-                        : type.Contains("INT") ? 'i' : type.Contains("BIT") ? 'b' : type.Contains("DATE") ? 'd' : type.Contains("FLOAT") || type.Contains("REAL") || type.Contains("DOUBLE") ? 'f' : 's';
+                    kinds[i] = Kind(reader.GetDataTypeName(i));
                     w.Write(0);
                     w.Write((ushort)0x0001);
                     switch (kinds[i])
@@ -242,6 +247,21 @@ namespace Elvetra.IOT3.SqlServer
                 }
             }
             Done(w, doneToken, (ushort)(command == 0 ? 0x01 : 0x11), command, rows);
+        }
+
+        /// <summary>
+        /// 列的TDS类型: 按SQLite的声明类型, 表达式按第一行的值; 其余为字符串
+        /// </summary>
+        private static char Kind(string type)
+        {
+            type = type.ToUpperInvariant();
+            if (type.Contains("BIGINT")) return 'l';
+            if (type.Contains("TINYINT")) return 't';
+            if (type.Contains("INT")) return 'i';
+            if (type.Contains("BIT")) return 'b';
+            if (type.Contains("DATE")) return 'd';
+            if (type.Contains("FLOAT") || type.Contains("REAL") || type.Contains("DOUBLE")) return 'f';
+            return 's';
         }
 
         /// <summary>
