@@ -88,9 +88,6 @@ namespace Elvetra.IOT3.SqlServer
                             case 0x03://RPC: sp_executesql
                                 Rpc(w, sqlite, message);
                                 break;
-                            case 0x06://attention
-                                Done(w, 0xFD, 0x20, 0, 0);
-                                break;
                         }
                         Send(stream, output.ToArray());
                     }
@@ -191,7 +188,6 @@ namespace Elvetra.IOT3.SqlServer
                     w.Write((ushort)0x0001);
                     switch (kinds[i])
                     {
-                        case 'l': w.Write(new byte[] { 0x26, 8 }); break;
                         case 'i': w.Write(new byte[] { 0x26, 4 }); break;
                         case 't': w.Write(new byte[] { 0x26, 1 }); break;
                         case 'b': w.Write(new byte[] { 0x68, 1 }); break;
@@ -238,7 +234,7 @@ namespace Elvetra.IOT3.SqlServer
                                 if (!isNull) w.Write(reader.GetDouble(i));
                                 break;
                             default:
-                                int size = kinds[i] == 'l' ? 8 : kinds[i] == 'i' ? 4 : 1;
+                                int size = kinds[i] == 'i' ? 4 : 1;
                                 w.Write((byte)(isNull ? 0 : size));
                                 if (!isNull) w.Write(BitConverter.GetBytes(kinds[i] == 'b' ? Math.Sign(reader.GetInt64(i)) : reader.GetInt64(i)), 0, size);
                                 break;
@@ -255,7 +251,6 @@ namespace Elvetra.IOT3.SqlServer
         private static char Kind(string type)
         {
             type = type.ToUpperInvariant();
-            if (type.Contains("BIGINT")) return 'l';
             if (type.Contains("TINYINT")) return 't';
             if (type.Contains("INT")) return 'i';
             if (type.Contains("BIT")) return 'b';
@@ -299,9 +294,9 @@ namespace Elvetra.IOT3.SqlServer
             byte[] value = r.ReadBytes(size);
             switch (type)
             {
-                case 0x26: return size == 1 ? value[0] : size == 2 ? BitConverter.ToInt16(value) : size == 4 ? BitConverter.ToInt32(value) : BitConverter.ToInt64(value);
+                case 0x26: return size == 1 ? value[0] : BitConverter.ToInt32(value);
                 case 0x68: return (long)value[0];
-                case 0x6D: return size == 4 ? BitConverter.ToSingle(value) : BitConverter.ToDouble(value);
+                case 0x6D: return BitConverter.ToDouble(value);
                 case 0x6F: return new DateTime(1900, 1, 1).AddDays(BitConverter.ToInt32(value)).AddTicks(BitConverter.ToUInt32(value, 4) * 100000L / 3);
                 default: throw new NotSupportedException("parameter type 0x" + type.ToString("X2"));
             }
