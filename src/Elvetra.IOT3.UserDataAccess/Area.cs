@@ -109,32 +109,32 @@ namespace Elvetra.IOT3.UserDataAccess
                 if (keys.Contains(",AreaCode,"))
                 {
                     strSql2.Append("AreaCode=@AreaCode,");
-                    parameters.Add(new SqlParameter("@AreaCode", SqlDbType.VarChar, 24) { Value = (model.AreaCode.Trim().Length < 24 ? model.AreaCode.Trim() : model.AreaCode.Trim().Substring(0, 24)) });
+                    parameters.Add(new SqlParameter("@AreaCode", SqlDbType.VarChar, 24) { Value = (model.AreaCode == null ? (object)DBNull.Value : model.AreaCode.Trim().Length < 24 ? model.AreaCode.Trim() : model.AreaCode.Trim().Substring(0, 24)) });
                 }
                 if (keys.Contains(",AreaName,"))
                 {
                     strSql2.Append("AreaName=@AreaName,");
-                    parameters.Add(new SqlParameter("@AreaName", SqlDbType.NVarChar, 16) { Value = (model.AreaName.Trim().Length < 16 ? model.AreaName.Trim() : model.AreaName.Trim().Substring(0, 16)) });
+                    parameters.Add(new SqlParameter("@AreaName", SqlDbType.NVarChar, 16) { Value = (model.AreaName == null ? (object)DBNull.Value : model.AreaName.Trim().Length < 16 ? model.AreaName.Trim() : model.AreaName.Trim().Substring(0, 16)) });
                 }
                 if (keys.Contains(",Province,"))
                 {
                     strSql2.Append("Province=@Province,");
-                    parameters.Add(new SqlParameter("@Province", SqlDbType.NVarChar, 16) { Value = (model.Province.Trim().Length < 16 ? model.Province.Trim() : model.Province.Trim().Substring(0, 16)) });
+                    parameters.Add(new SqlParameter("@Province", SqlDbType.NVarChar, 16) { Value = (model.Province == null ? (object)DBNull.Value : model.Province.Trim().Length < 16 ? model.Province.Trim() : model.Province.Trim().Substring(0, 16)) });
                 }
                 if (keys.Contains(",City,"))
                 {
                     strSql2.Append("City=@City,");
-                    parameters.Add(new SqlParameter("@City", SqlDbType.NVarChar, 16) { Value = (model.City.Trim().Length < 16 ? model.City.Trim() : model.City.Trim().Substring(0, 16)) });
+                    parameters.Add(new SqlParameter("@City", SqlDbType.NVarChar, 16) { Value = (model.City == null ? (object)DBNull.Value : model.City.Trim().Length < 16 ? model.City.Trim() : model.City.Trim().Substring(0, 16)) });
                 }
                 if (keys.Contains(",County,"))
                 {
                     strSql2.Append("County=@County,");
-                    parameters.Add(new SqlParameter("@County", SqlDbType.NVarChar, 16) { Value = (model.County.Trim().Length < 16 ? model.County.Trim() : model.County.Trim().Substring(0, 16)) });
+                    parameters.Add(new SqlParameter("@County", SqlDbType.NVarChar, 16) { Value = (model.County == null ? (object)DBNull.Value : model.County.Trim().Length < 16 ? model.County.Trim() : model.County.Trim().Substring(0, 16)) });
                 }
                 if (keys.Contains(",Boundary,"))
                 {
                     strSql2.Append("Boundary=@Boundary,");
-                    parameters.Add(new SqlParameter("@Boundary", SqlDbType.VarChar, 1024) { Value = (model.Boundary.Trim().Length < 1024 ? model.Boundary.Trim() : model.Boundary.Trim().Substring(0, 1024)) });
+                    parameters.Add(new SqlParameter("@Boundary", SqlDbType.VarChar, 1024) { Value = (model.Boundary == null ? (object)DBNull.Value : model.Boundary.Trim().Length < 1024 ? model.Boundary.Trim() : model.Boundary.Trim().Substring(0, 1024)) });
                 }
                 if (keys.Contains(",Longitude,"))
                 {
@@ -149,7 +149,7 @@ namespace Elvetra.IOT3.UserDataAccess
                 if (keys.Contains(",Remark,"))
                 {
                     strSql2.Append("Remark=@Remark,");
-                    parameters.Add(new SqlParameter("@Remark", SqlDbType.NVarChar, 512) { Value = (model.Remark.Trim().Length < 512 ? model.Remark.Trim() : model.Remark.Trim().Substring(0, 512)) });
+                    parameters.Add(new SqlParameter("@Remark", SqlDbType.NVarChar, 512) { Value = (model.Remark == null ? (object)DBNull.Value : model.Remark.Trim().Length < 512 ? model.Remark.Trim() : model.Remark.Trim().Substring(0, 512)) });
                 }
                 if (keys.Contains(",Depth,"))
                 {

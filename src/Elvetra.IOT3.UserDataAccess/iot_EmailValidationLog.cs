@@ -117,11 +117,11 @@ namespace Elvetra.IOT3.UserDataAccess
 			StringBuilder strSql1=new StringBuilder();
 			if(keys.Contains(",EmailValidationUID,"))
 			{
-				strSql1.Append("EmailValidationUID='"+(model.EmailValidationUID.Trim().Length<32?model.EmailValidationUID.Trim():model.EmailValidationUID.Trim().Substring(0,32)).Replace("'","''")+"',");
+				strSql1.Append("EmailValidationUID="+(model.EmailValidationUID==null?"null":"'"+(model.EmailValidationUID.Trim().Length<32?model.EmailValidationUID.Trim():model.EmailValidationUID.Trim().Substring(0,32)).Replace("'","''")+"'")+",");
 			}
 			if(keys.Contains(",Email,"))
 			{
-				strSql1.Append("Email='"+(model.Email.Trim().Length<64?model.Email.Trim():model.Email.Trim().Substring(0,64)).Replace("'","''")+"',");
+				strSql1.Append("Email="+(model.Email==null?"null":"'"+(model.Email.Trim().Length<64?model.Email.Trim():model.Email.Trim().Substring(0,64)).Replace("'","''")+"'")+",");
 			}
 			if(keys.Contains(",UserID,"))
 			{

@@ -95,11 +95,11 @@ namespace Elvetra.IOT3.UserDataAccess
 			StringBuilder strSql1=new StringBuilder();
 			if(keys.Contains(",LoginUsername,"))
 			{
-				strSql1.Append("LoginUsername='"+(model.LoginUsername.Trim().Length<50?model.LoginUsername.Trim():model.LoginUsername.Trim().Substring(0,50)).Replace("'","''")+"',");
+				strSql1.Append("LoginUsername="+(model.LoginUsername==null?"null":"'"+(model.LoginUsername.Trim().Length<50?model.LoginUsername.Trim():model.LoginUsername.Trim().Substring(0,50)).Replace("'","''")+"'")+",");
 			}
 			if(keys.Contains(",LoginError,"))
 			{
-				strSql1.Append("LoginError='"+(model.LoginError.Trim().Length<50?model.LoginError.Trim():model.LoginError.Trim().Substring(0,50)).Replace("'","''")+"',");
+				strSql1.Append("LoginError="+(model.LoginError==null?"null":"'"+(model.LoginError.Trim().Length<50?model.LoginError.Trim():model.LoginError.Trim().Substring(0,50)).Replace("'","''")+"'")+",");
 			}
 			if(keys.Contains(",LoginTime,"))
 			{
@@ -107,19 +107,19 @@ namespace Elvetra.IOT3.UserDataAccess
 			}
 			if(keys.Contains(",LoginParentName,"))
 			{
-				strSql1.Append("LoginParentName='"+(model.LoginParentName.Trim().Length<50?model.LoginParentName.Trim():model.LoginParentName.Trim().Substring(0,50)).Replace("'","''")+"',");
+				strSql1.Append("LoginParentName="+(model.LoginParentName==null?"null":"'"+(model.LoginParentName.Trim().Length<50?model.LoginParentName.Trim():model.LoginParentName.Trim().Substring(0,50)).Replace("'","''")+"'")+",");
 			}
 			if(keys.Contains(",LoginIP,"))
 			{
-				strSql1.Append("LoginIP='"+(model.LoginIP.Trim().Length<50?model.LoginIP.Trim():model.LoginIP.Trim().Substring(0,50)).Replace("'","''")+"',");
+				strSql1.Append("LoginIP="+(model.LoginIP==null?"null":"'"+(model.LoginIP.Trim().Length<50?model.LoginIP.Trim():model.LoginIP.Trim().Substring(0,50)).Replace("'","''")+"'")+",");
 			}
 			if(keys.Contains(",LoginBrow,"))
 			{
-				strSql1.Append("LoginBrow='"+(model.LoginBrow.Trim().Length<512?model.LoginBrow.Trim():model.LoginBrow.Trim().Substring(0,512)).Replace("'","''")+"',");
+				strSql1.Append("LoginBrow="+(model.LoginBrow==null?"null":"'"+(model.LoginBrow.Trim().Length<512?model.LoginBrow.Trim():model.LoginBrow.Trim().Substring(0,512)).Replace("'","''")+"'")+",");
 			}
 			if(keys.Contains(",LoginPlace,"))
 			{
-				strSql1.Append("LoginPlace='"+(model.LoginPlace.Trim().Length<100?model.LoginPlace.Trim():model.LoginPlace.Trim().Substring(0,100)).Replace("'","''")+"',");
+				strSql1.Append("LoginPlace="+(model.LoginPlace==null?"null":"'"+(model.LoginPlace.Trim().Length<100?model.LoginPlace.Trim():model.LoginPlace.Trim().Substring(0,100)).Replace("'","''")+"'")+",");
 			}
 			strSql.Append("update iot_LoginLog set ");
 			strSql.Append(strSql1.ToString().Trim().TrimStart(',').TrimEnd(','));

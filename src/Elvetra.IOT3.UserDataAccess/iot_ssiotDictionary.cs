@@ -97,11 +97,11 @@ namespace Elvetra.IOT3.UserDataAccess
                 keys = ("," + keys.Trim().TrimStart(',').TrimEnd(',') + ",");
 			StringBuilder strSql=new StringBuilder();
             StringBuilder filedsql = new StringBuilder();
-            if (keys.Contains(",Code,")) filedsql.Append("Code='" + (model.Code.Trim().Length < 24 ? model.Code.Trim() : model.Code.Trim().Substring(0, 24)).Replace("'", "''") + "',");
+            if (keys.Contains(",Code,")) filedsql.Append("Code=" + (model.Code == null ? "null" : "'" + (model.Code.Trim().Length < 24 ? model.Code.Trim() : model.Code.Trim().Substring(0, 24)).Replace("'", "''") + "'") + ",");
             if (keys.Contains(",ParentID,")) filedsql.Append("ParentID="+model.ParentID+",");
-            if (keys.Contains(",Name,")) filedsql.Append("Name='" + (model.Name.Trim().Length <16 ? model.Name.Trim() : model.Name.Trim().Substring(0, 16)).Replace("'", "''") + "',");
+            if (keys.Contains(",Name,")) filedsql.Append("Name=" + (model.Name == null ? "null" : "'" + (model.Name.Trim().Length <16 ? model.Name.Trim() : model.Name.Trim().Substring(0, 16)).Replace("'", "''") + "'") + ",");
             if (keys.Contains(",Depth,")) filedsql.Append("Depth="+model.Depth+",");
-            if (keys.Contains(",Value,")) filedsql.Append("Value='" + (model.Value.Trim().Length < 512 ? model.Value.Trim() : model.Value.Trim().Substring(0, 512)).Replace("'", "''") + "',");
+            if (keys.Contains(",Value,")) filedsql.Append("Value=" + (model.Value == null ? "null" : "'" + (model.Value.Trim().Length < 512 ? model.Value.Trim() : model.Value.Trim().Substring(0, 512)).Replace("'", "''") + "'") + ",");
             if (keys.Contains(",OrderNumber,")) filedsql.Append("OrderNumber=" + model.OrderNumber +",");
             strSql.Append("update iot_ssiotDictionary set " + filedsql.ToString().Trim().TrimStart(',').TrimEnd(','));
             if (!string.IsNullOrWhiteSpace(where))
@@ -336,7 +336,7 @@ namespace Elvetra.IOT3.UserDataAccess
   @"        if @code is null SELECT TOP 1 @code = Code+'001' FROM iot_ssiotDictionary WHERE DictionaryID = @dicid  " + "\r\n" +
   @"        INSERT INTO iot_ssiotDictionary(Code,ParentID,Name,Depth,Value,OrderNumber) VALUES(@code,@dicid,@name,1,'' ,@ordernumber)select @@identity;");
             SqlParameter[] parameters = {
-					new SqlParameter("@name", SqlDbType.VarChar,20)};
+					new SqlParameter("@name", SqlDbType.NVarChar,16)};
             parameters[0].Value = name ?? "";
             object obj = DbHelperSQL.GetSingle(strSql.ToString(), iotconnectionString, parameters);
             if (obj == null)

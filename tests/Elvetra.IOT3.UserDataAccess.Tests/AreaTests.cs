@@ -25,6 +25,8 @@ namespace Elvetra.IOT3.UserDataAccess.Tests
             Assert.Equal("r", model.Remark);
             Assert.Equal(116.4m, model.Longitude);
             Assert.Null(model.Province);
+            Assert.True(area.Update(new UserModel.Area { AreaName = "Peking" }, "AreaID=1", "AreaName,Remark"));
+            Assert.True(area.Exists("AreaID=1 and AreaName='Peking' and Remark is null"));
             Assert.Equal(2, area.GetModel("Depth=1", "AreaID desc", "AreaID").AreaID);
 
             Assert.Equal(new object[] { "11", "12" }, area.GetList("Depth=1", "AreaCode", "AreaCode").Tables[0].Rows.Cast<DataRow>().Select(r => r["AreaCode"]));

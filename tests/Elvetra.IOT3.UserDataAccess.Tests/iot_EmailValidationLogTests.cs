@@ -36,6 +36,8 @@ namespace Elvetra.IOT3.UserDataAccess.Tests
             Assert.Equal("u2", log.GetListByPage("", "UserID", 1, 1, "EmailValidationUID").Tables[0].Rows[0]["EmailValidationUID"]);
             Assert.Equal(2, log.GetMaxId());
 
+            Assert.True(log.Update(new UserModel.iot_EmailValidationLog(), "ID=2", "Email"));
+            Assert.True(log.Exists("ID=2 and Email is null"));
             Assert.True(log.Delete("ID=2"));
             Assert.False(log.Exists("ID=2"));
         }

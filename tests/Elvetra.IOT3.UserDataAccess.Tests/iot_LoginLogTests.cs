@@ -38,6 +38,8 @@ namespace Elvetra.IOT3.UserDataAccess.Tests
             Assert.Equal("operator", log.GetListByPage("", "LoginTime", 1, 1, "LoginUsername").Tables[0].Rows[0]["LoginUsername"]);
             Assert.Equal(2, log.GetMaxId());
 
+            Assert.True(log.Update(new UserModel.iot_LoginLog(), "ID=2", "LoginPlace"));
+            Assert.True(log.Exists("ID=2 and LoginPlace is null"));
             Assert.True(log.Delete("ID=2"));
             Assert.False(log.Exists("ID=2"));
         }

@@ -24,6 +24,8 @@ namespace Elvetra.IOT3.UserDataAccess.Tests
             Assert.Equal("It's a long name", model.Name);
             Assert.Equal("v", model.Value);
             Assert.Equal(2, model.OrderNumber);
+            Assert.True(dictionary.Update(new UserModel.iot_ssiotDictionary(), "DictionaryID=1", "Value"));
+            Assert.True(dictionary.Exists("DictionaryID=1 and Value is null"));
             Assert.Equal("002", dictionary.GetModel("", "OrderNumber", "Code").Code);
 
             Assert.Equal(new object[] { "002", "001" }, dictionary.GetList("Depth=0", "Code desc", "Code").Tables[0].Rows.Cast<DataRow>().Select(r => r["Code"]));
@@ -45,11 +47,11 @@ namespace Elvetra.IOT3.UserDataAccess.Tests
 
             int sensor = dictionary.AddDictionary(parent, "Sensor");
             int gateway = dictionary.AddDictionary(parent, "Gateway");
-            int meter = dictionary.AddDictionary(other, "Meter");
+            int meter = dictionary.AddDictionary(other, "智能电表 Smart meter 001");
 
             Assert.Equal(new[] { 3, 4, 5 }, new[] { sensor, gateway, meter });
             DataTable items = dictionary.GetList("ParentID>0", "DictionaryID", Keys).Tables[0];
-            Assert.Equal(new[] { "001001 Sensor 1 under 1", "001002 Gateway 2 under 1", "002001 Meter 1 under 2" },
+            Assert.Equal(new[] { "001001 Sensor 1 under 1", "001002 Gateway 2 under 1", "002001 智能电表 Smart meter 1 under 2" },
                 items.Rows.Cast<DataRow>().Select(r => dictionary.DataRowToModel(r, Keys)).Select(m => m.Code + " " + m.Name + " " + m.OrderNumber + " under " + m.ParentID));
         }
     }
