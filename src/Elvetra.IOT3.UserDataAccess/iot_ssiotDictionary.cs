@@ -169,7 +169,6 @@ namespace Elvetra.IOT3.UserDataAccess
                 }
 
 
-                Elvetra.IOT3.UserModel.iot_ssiotDictionary model = new Elvetra.IOT3.UserModel.iot_ssiotDictionary();
                 DataSet ds = DbHelperSQL.Query(strSql.ToString(), iotconnectionString);
                 if (ds.Tables[0].Rows.Count > 0)
                 {
